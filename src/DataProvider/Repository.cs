@@ -1,0 +1,31 @@
+using PrinoVex.Web.FileSystem.DataProvider.Model.Filesystem;
+using PrinoVex.Web.FileSystem.DataProvider.Reposities;
+
+namespace PrinoVex.Web.FileSystem.DataProvider
+{
+    /// <summary>
+    /// Keeps one domain and user pair and the master repository built for that pair.
+    /// </summary>
+    public class Repository
+    {
+        #region Public Propertie
+        public IMasterFileSystemRepository MasterFileSysRepo { get; private set; }
+        public string DomainName { get; private set; }
+        public string UserEmail { get; private set; }
+
+        #endregion
+
+        #region Constructor
+
+        public Repository(string DomainName, string UserEmail)
+        {
+            this.DomainName = DomainName;
+            this.UserEmail = UserEmail;
+
+            // Every repository reached through this object uses the same per-user database.
+            MasterFileSysRepo = new MasterFileSystemRepository(DomainName, UserEmail);
+        }
+
+        #endregion Constructor
+    }
+}
