@@ -218,6 +218,37 @@ namespace PrinoVex.Web.FileSystem
 			}
 			return p_ObjChunkData.IsEOF;
 		}
+
+		/// <summary>
+		/// Writes the data to File System(Chunk)
+		/// </summary>
+		/// <param name="FileSystemItem">FileSystemItem</param>
+		/// <param name="p_objChunkItem">p_objChunkItem</param>
+		/// <returns>Returns true or false</returns>
+		public bool WriteChunk(FileSystemItem FileSystemItem, ref ChunkData p_objChunkItem)
+		{
+			FileStream fileStream = null;
+			try
+			{
+				// The file at the item's path is created when missing, and the chunk's data is
+				// written at its start offset, so each slice lands where ReadChunk took it from.
+				fileStream = new FileStream(FileSystemItem.Path, FileMode.OpenOrCreate, FileAccess.Write);
+				fileStream.Seek(p_objChunkItem.StartOffset, SeekOrigin.Begin);
+				fileStream.Write(p_objChunkItem.FileData, 0, p_objChunkItem.FileData.Length);
+			}
+			catch (Exception innerException)
+			{
+				throw new ProviderException("Error getting Writing Chunk ", new Error(ErrorCode.Unknown, innerException));
+			}
+			finally
+			{
+				if (fileStream != null)
+				{
+					fileStream.Close();
+				}
+			}
+			return true;
+		}
 		/// <summary>
 		/// Reads the data from File System(Single Record)
 		/// </summary>

@@ -1,5 +1,4 @@
 using PrinoVex.Web.FileSystem.DataProvider.Model.Filesystem;
-using PrinoVex.Web.FileSystem.FileSystem.DataProvider.Reposities;
 using PrinoVex.Web.FileSystem.DataProvider;
 
 namespace PrinoVex.Web.FileSystem.DataProvider.Reposities
