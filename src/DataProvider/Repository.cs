@@ -6,7 +6,7 @@ namespace PrinoVex.Web.FileSystem.DataProvider
     /// <summary>
     /// Keeps one domain and user pair and the master repository built for that pair.
     /// </summary>
-    public class Repository
+    public class Repository : IRepository
     {
         #region Public Propertie
         public IMasterFileSystemRepository MasterFileSysRepo { get; private set; }
@@ -27,5 +27,17 @@ namespace PrinoVex.Web.FileSystem.DataProvider
         }
 
         #endregion Constructor
+
+        #region Public Methods
+
+        /// <summary>
+        /// The repositories of one user of this domain, kept in that user's own database.
+        /// </summary>
+        public IMasterFileSystemRepository GetFileSystemRepo(string UserEmail)
+        {
+            return new MasterFileSystemRepository(DomainName, UserEmail);
+        }
+
+        #endregion Public Methods
     }
 }
