@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Microsoft.EntityFrameworkCore;
@@ -64,6 +65,20 @@ namespace PrinoVex.Web.FileSystem.Tests
 
             Assert.Throws<DbUpdateException>(() => files.Insert(new FileDetails { FileSize = 1 }));
             Assert.Equal(0, files.GetCount());
+        }
+
+        [Fact]
+        public void ChangingARemovedRowThrows()
+        {
+            var files = new Repository(domain, "user@example.com").MasterFileSysRepo.FileDetailsRepo;
+            files.Insert(new FileDetails { FilePath = "/src/a.txt" });
+            FileDetails row = files.GetAll().Single();
+            files.Delete(files.GetByID(row.ID));
+
+            Assert.Throws<DbUpdateConcurrencyException>(() => files.Update(row));
+            Assert.Throws<DbUpdateConcurrencyException>(() => files.Update(new List<FileDetails> { row }));
+            Assert.Throws<DbUpdateConcurrencyException>(() => files.Delete(row));
+            Assert.Throws<DbUpdateConcurrencyException>(() => files.Delete(new List<FileDetails> { row }));
         }
     }
 }

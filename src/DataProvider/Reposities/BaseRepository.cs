@@ -69,7 +69,7 @@ namespace PrinoVex.Web.FileSystem.DataProvider.Reposities
 
         /// <summary>
         /// Removing an entity that is not tracked attaches it first, so only its ID is needed.
-        /// Conflicts are handled as in Insert and are not rethrown.
+        /// Conflicts reset original values as in Insert and are then rethrown.
         /// </summary>
         public virtual void Delete(T entity)
         {
@@ -82,6 +82,7 @@ namespace PrinoVex.Web.FileSystem.DataProvider.Reposities
                     if ((entry.Entity is FileDetails) || (entry.Entity is FolderDetails)) {
                         PropertyValues DbContextProbValues = entry.CurrentValues;
                         PropertyValues databaseValues = entry.GetDatabaseValues();
+                        if (databaseValues == null) throw;
                         foreach (var property in DbContextProbValues.Properties) {
                             var dbContextProp = DbContextProbValues[property];
                             var dbProp = databaseValues[property];
@@ -89,6 +90,7 @@ namespace PrinoVex.Web.FileSystem.DataProvider.Reposities
                         entry.OriginalValues.SetValues(databaseValues);
                     }
                 }
+                throw;
             }
         }
 
@@ -106,6 +108,7 @@ namespace PrinoVex.Web.FileSystem.DataProvider.Reposities
                     if ((entry.Entity is FileDetails) || (entry.Entity is FolderDetails)) {
                         PropertyValues DbContextProbValues = entry.CurrentValues;
                         PropertyValues databaseValues = entry.GetDatabaseValues();
+                        if (databaseValues == null) throw;
                         foreach (var property in DbContextProbValues.Properties) {
                             var dbContextProp = DbContextProbValues[property];
                             var dbProp = databaseValues[property];
@@ -113,12 +116,13 @@ namespace PrinoVex.Web.FileSystem.DataProvider.Reposities
                         entry.OriginalValues.SetValues(databaseValues);
                     }
                 }
+                throw;
             }
         }
 
         /// <summary>
         /// Marks every property modified, so all columns are written, not just the ones that
-        /// changed. A conflict resets original values and is then swallowed.
+        /// changed. A conflict resets original values and is then rethrown.
         /// </summary>
         public virtual void Update(T entity)
         {
@@ -131,6 +135,7 @@ namespace PrinoVex.Web.FileSystem.DataProvider.Reposities
                     if ((entry.Entity is FileDetails) || (entry.Entity is FolderDetails)) {
                         PropertyValues proposedValues = entry.CurrentValues;
                         PropertyValues databaseValues = entry.GetDatabaseValues();
+                        if (databaseValues == null) throw;
                         foreach (var property in proposedValues.Properties) {
                             var proposedValue = proposedValues[property];
                             var databaseValue = databaseValues[property];
@@ -138,6 +143,7 @@ namespace PrinoVex.Web.FileSystem.DataProvider.Reposities
                         entry.OriginalValues.SetValues(databaseValues);
                     }
                 }
+                throw;
             }
         }
 
@@ -155,6 +161,7 @@ namespace PrinoVex.Web.FileSystem.DataProvider.Reposities
                     if ((entry.Entity is FileDetails) || (entry.Entity is FolderDetails)) {
                         PropertyValues proposedValues = entry.CurrentValues;
                         PropertyValues databaseValues = entry.GetDatabaseValues();
+                        if (databaseValues == null) throw;
                         foreach (var property in proposedValues.Properties) {
                             var proposedValue = proposedValues[property];
                             var databaseValue = databaseValues[property];
@@ -162,6 +169,7 @@ namespace PrinoVex.Web.FileSystem.DataProvider.Reposities
                         entry.OriginalValues.SetValues(databaseValues);
                     }
                 }
+                throw;
             }
         }
 
