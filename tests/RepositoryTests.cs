@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Microsoft.Data.Sqlite;
 using Microsoft.EntityFrameworkCore;
 using PrinoVex.Web.FileSystem.DataProvider;
 using PrinoVex.Web.FileSystem.DataProvider.Model.Filesystem;
@@ -79,6 +80,21 @@ namespace PrinoVex.Web.FileSystem.Tests
             Assert.Throws<DbUpdateConcurrencyException>(() => files.Update(new List<FileDetails> { row }));
             Assert.Throws<DbUpdateConcurrencyException>(() => files.Delete(row));
             Assert.Throws<DbUpdateConcurrencyException>(() => files.Delete(new List<FileDetails> { row }));
+        }
+
+        [Fact]
+        public void UnusableDatabaseThrows()
+        {
+            string domainFolder = Path.Combine(AppContext.BaseDirectory, "App_Data", "FileSystem", domain);
+            Directory.CreateDirectory(domainFolder);
+            File.WriteAllText(Path.Combine(domainFolder, "file@example.com"), "");
+            Assert.Throws<IOException>(() => new Repository(domain, "file@example.com").MasterFileSysRepo.FileDetailsRepo.Insert(new FileDetails { FilePath = "/src/a.txt" }));
+
+            var context = new FileSystemDataProvider(domain, "user@example.com");
+            Directory.Delete(Path.Combine(domainFolder, "user@example.com"), true);
+            SqliteConnection.ClearAllPools();
+            context.Add(new FileDetails { FilePath = "/src/a.txt" });
+            Assert.Throws<SqliteException>(() => context.SaveChanges());
         }
     }
 }

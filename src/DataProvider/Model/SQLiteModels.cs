@@ -73,7 +73,7 @@ namespace PrinoVex.Web.FileSystem.DataProvider.Model.Filesystem
                         Database.EnsureCreated();
                 }
                 catch (Exception)
-                { }
+                { throw; }
             }
         }
 

@@ -21,7 +21,7 @@ namespace PrinoVex.Web.FileSystem.FileSystem.DataProvider.Model
         /// <summary>
         /// Retries only errors whose message contains "database is locked", up to 10 tries with a
         /// random 100 to 600 ms pause between them. After the tenth locked failure the last
-        /// exception is rethrown.
+        /// exception is rethrown. Other errors are rethrown without a retry.
         /// </summary>
         public override int SaveChanges()
         {
@@ -29,8 +29,8 @@ namespace PrinoVex.Web.FileSystem.FileSystem.DataProvider.Model
             bool Retry = false;
             Exception lastException = null;
 
-            // Retry starts false, so a first failure that is not a lock error leaves the loop with
-            // -1 and no exception.
+            // Any failure that is not a lock error is rethrown at once, even after earlier lock
+            // errors.
             do {
                 try {
                     return base.SaveChanges();
@@ -56,11 +56,11 @@ namespace PrinoVex.Web.FileSystem.FileSystem.DataProvider.Model
                         }
                         // A random pause keeps contending writers from retrying in lockstep.
                         Thread.Sleep(new Random().Next(100, 600));
+                    } else {
+                        throw;
                     }
                 }
             } while (Retry && Attempt > 0);
-            // Reached only when a non-lock error follows no earlier lock error, so callers get -1
-            // in place of a row count.
             return -1;
         }
 
