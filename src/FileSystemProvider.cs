@@ -661,8 +661,9 @@ namespace PrinoVex.Web.FileSystem
 				this.str_SizeType = this.xmlNode.Attributes["Type"].Value;
 				this.xmlNode = this.FilterXml.SelectSingleNode("//Date");
 				this.bl_IsDateInclude = Convert.ToBoolean(this.xmlNode.Attributes["Include"].Value);
-				// The literal "null" means no bound and is replaced by the current time.
-				this.FromDate = new DateTime?(this.xmlNode.Attributes["From"].Value != "null" ? Convert.ToDateTime(this.xmlNode.Attributes["From"].Value) : DateTime.Now);
+				// The literal "null" means no bound: the earliest date for From, the current time
+				// for To.
+				this.FromDate = new DateTime?(this.xmlNode.Attributes["From"].Value != "null" ? Convert.ToDateTime(this.xmlNode.Attributes["From"].Value) : DateTime.MinValue);
 				// ToDate is moved to the last tick of its day, so a To of 2020-01-05 still
 				// includes files stamped late on the 5th.
 				this.ToDate = new DateTime?(this.xmlNode.Attributes["To"].Value != "null" ? Convert.ToDateTime(this.xmlNode.Attributes["To"].Value).AddDays(1.0).AddTicks(-1L) : DateTime.Now);

@@ -53,6 +53,7 @@ namespace PrinoVex.Web.FileSystem.Tests
         [InlineData("Exc", "Include='True' From='50' To='500' Type='Greater'", NoDate, "b.log")]
         [InlineData("Exc", NoSize, "Include='True' " + January2020 + " Type='Created'", "b.log")]
         [InlineData("Exc", NoSize, "Include='True' " + January2020 + " Type='Modified'", "b.log")]
+        [InlineData("Exc", NoSize, "Include='True' From='null' To='2020-01-31' Type='Modified'", "b.log")]
         public void FilterSelectsTheFiles(string incExc, string size, string date, string expected)
         {
             string settings = Directory.CreateTempSubdirectory().FullName;
