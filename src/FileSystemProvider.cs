@@ -101,9 +101,9 @@ namespace PrinoVex.Web.FileSystem
 							fileStream.Read(fileSystemItem.FileData, 0, length);
 						}
 					}
-					// TrimStart takes off every leading '\' and '?' character, not the prefix as a
-					// string, so a UNC path like \\server\share also loses its leading slashes.
-					fileSystemItem.Path = fileInfo.FullName.TrimStart("\\\\?".ToCharArray());
+					// Only the long-path prefix "\\?\" is taken off, so a UNC path like
+					// \\server\share keeps its leading slashes.
+					fileSystemItem.Path = fileInfo.FullName.StartsWith("\\\\?\\") ? fileInfo.FullName.Substring(4) : fileInfo.FullName;
 				}
 				catch (Exception)
 				{
