@@ -47,7 +47,7 @@ namespace PrinoVex.Web.FileSystem
 				// ContentType is a '|'-separated list of "Key=Value" parts; the path is taken from
 				// the first part containing "Path", cut after the five characters of "Path=". A
 				// null ContentType leaves contentParts null, the Where throws, and the outer catch
-				// makes the method return null.
+				// raises ThrowExceptionEvent and makes the method return null.
 				path = contentParts.Where((string key) => key.Contains("Path")).Select((string key) => key.Substring("Path=".Length)).FirstOrDefault<string>();
 				// A missing ChunkSize part gives FirstOrDefault's 0, so the range test below is
 				// empty and no file data is loaded. A part like "ChunkSize=abc" throws in
@@ -105,12 +105,14 @@ namespace PrinoVex.Web.FileSystem
 					// \\server\share keeps its leading slashes.
 					fileSystemItem.Path = fileInfo.FullName.StartsWith("\\\\?\\") ? fileInfo.FullName.Substring(4) : fileInfo.FullName;
 				}
-				catch (Exception)
+				catch (Exception ex)
 				{
+					ThrowExceptionEvent?.Invoke(ex);
 				}
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
+				ThrowExceptionEvent?.Invoke(ex);
 			}
 			finally
 			{
@@ -264,10 +266,10 @@ namespace PrinoVex.Web.FileSystem
 			{
 				// ContentType must be exactly "Path=<dir>". Otherwise path stays null and the
 				// DirectoryInfo constructor throws, which is wrapped in a ProviderException. A '='
-				// inside the path cuts the value at that point.
+				// inside the path stays part of it.
 				if (ProviderSelect.ContentType.Split('=')[0] == "Path")
 				{
-					path = ProviderSelect.ContentType.Split('=')[1];
+					path = ProviderSelect.ContentType.Split('=', 2)[1];
 				}
 				directoryInfo = new DirectoryInfo(path);
 				folderItemFS = new FolderItem("", directoryInfo);
@@ -324,7 +326,7 @@ namespace PrinoVex.Web.FileSystem
 			public override bool Initialize(ProviderQuery ProviderQuery)
 			{
 				// Returns false when ContentType is null or does not start with "Path".
-				string[] dd = ProviderQuery.ContentType?.Split('=');
+				string[] dd = ProviderQuery.ContentType?.Split('=', 2);
 				if (dd?[0] == "Path")
 				{
 					this.FolderPath = dd[1];
