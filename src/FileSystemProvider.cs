@@ -56,9 +56,9 @@ namespace PrinoVex.Web.FileSystem
 				{
 					'='
 				})[1])).FirstOrDefault<int>());
-				// Paths over 248 characters get the "\\?\" prefix so the Windows file APIs accept
-				// long paths; the Contains check stops the prefix from being added twice.
-				if (path.Length> 248 && !path.Contains("\\\\?\\"))
+				// On Windows, paths over 248 characters get the "\\?\" prefix so its file APIs
+				// accept long paths; the Contains check stops the prefix from being added twice.
+				if (OperatingSystem.IsWindows() && path.Length> 248 && !path.Contains("\\\\?\\"))
 				{
 					path = "\\\\?\\" + path;
 				}
@@ -589,7 +589,7 @@ namespace PrinoVex.Web.FileSystem
 			private FileSystemItem GetFileProperties(string FilePath)
 			{
 				// Same long-path prefix rule as in Read.
-				if (FilePath.Length> 248 && !FilePath.Contains("\\\\?\\"))
+				if (OperatingSystem.IsWindows() && FilePath.Length> 248 && !FilePath.Contains("\\\\?\\"))
 				{
 					FilePath = "\\\\?\\" + FilePath;
 				}

@@ -44,6 +44,10 @@ namespace PrinoVex.Web.FileSystem.Tests
             MakeFile("README", 1);
 
             Assert.Equal(new[] { "README", "a.txt" }, ListFiles(folder));
+
+            string deep = Directory.CreateDirectory(Path.Combine(folder, new string('d', 120), new string('e', 120))).FullName;
+            File.WriteAllBytes(Path.Combine(deep, "f.txt"), new byte[1]);
+            Assert.Equal(new[] { "f.txt" }, ListFiles(deep));
         }
 
         [Theory]

@@ -48,6 +48,11 @@ namespace PrinoVex.Web.FileSystem.Tests
             Assert.Null(larger.FileData);
 
             Assert.Null(provider.Read(new ProviderSelect { ContentType = null }));
+
+            string deep = Directory.CreateDirectory(Path.Combine(folder, new string('d', 120), new string('e', 120))).FullName;
+            string longPath = Path.Combine(deep, "f.txt");
+            File.WriteAllBytes(longPath, new byte[3]);
+            Assert.Equal(3, provider.Read(new ProviderSelect { ContentType = "Path=" + longPath + "|ChunkSize=10" }).SizeEstimate);
         }
 
         [Fact]
