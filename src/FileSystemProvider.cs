@@ -326,10 +326,10 @@ namespace PrinoVex.Web.FileSystem
 			public override bool Initialize(ProviderQuery ProviderQuery)
 			{
 				// Returns false when ContentType is null or does not start with "Path".
-				string[] dd = ProviderQuery.ContentType?.Split('=', 2);
-				if (dd?[0] == "Path")
+				string[] contentParts = ProviderQuery.ContentType?.Split('=', 2);
+				if (contentParts?[0] == "Path")
 				{
-					this.FolderPath = dd[1];
+					this.FolderPath = contentParts[1];
 				}
 
 				return !string.IsNullOrEmpty(this.FolderPath);
@@ -631,9 +631,9 @@ namespace PrinoVex.Web.FileSystem
 				new DirectoryInfo(this.ExtCsvPath);
 				// ContentType uses the same '|'-separated "Key=Value" form as Read. A null
 				// ContentType makes the following Where throw.
-				string[] dd = ProviderQuery.ContentType?.Split('|');
-				this.FilePath = dd.Where(key => key.Contains("Path")).Select((string key) => key.Substring("Path=".Length)).FirstOrDefault<string>();
-				this.ChunkSize = dd.Where(key => key.Contains("ChunkSize")).Select((string key) => Convert.ToInt32(key.Split('=')[1])).FirstOrDefault<int>();
+				string[] contentParts = ProviderQuery.ContentType?.Split('|');
+				this.FilePath = contentParts.Where(key => key.Contains("Path")).Select((string key) => key.Substring("Path=".Length)).FirstOrDefault<string>();
+				this.ChunkSize = contentParts.Where(key => key.Contains("ChunkSize")).Select((string key) => Convert.ToInt32(key.Split('=')[1])).FirstOrDefault<int>();
 				this.FileList = new List<FileInfo>();
 				// The extension file holds one extension per line, compared to FileInfo.Extension
 				// with its leading dot, for example ".txt".

@@ -53,13 +53,13 @@ namespace PrinoVex.Web.FileSystem.DataProvider.Reposities
             } catch (DbUpdateConcurrencyException ex) {
                 foreach (EntityEntry entry in ex.Entries) {
                     if ((entry.Entity is FileDetails) || (entry.Entity is FolderDetails)) {
-                        PropertyValues DbContextProbValues = entry.CurrentValues;
+                        PropertyValues proposedValues = entry.CurrentValues;
                         // GetDatabaseValues returns null when the row no longer exists, and the
                         // loop below then indexes it.
                         PropertyValues databaseValues = entry.GetDatabaseValues();
-                        foreach (var property in DbContextProbValues.Properties) {
-                            var dbContextProp = DbContextProbValues[property];
-                            var dbProp = databaseValues[property];
+                        foreach (var property in proposedValues.Properties) {
+                            var proposedValue = proposedValues[property];
+                            var databaseValue = databaseValues[property];
                         }
                         entry.OriginalValues.SetValues(databaseValues);
                     }
@@ -80,12 +80,12 @@ namespace PrinoVex.Web.FileSystem.DataProvider.Reposities
             } catch (DbUpdateConcurrencyException ex) {
                 foreach (EntityEntry entry in ex.Entries) {
                     if ((entry.Entity is FileDetails) || (entry.Entity is FolderDetails)) {
-                        PropertyValues DbContextProbValues = entry.CurrentValues;
+                        PropertyValues proposedValues = entry.CurrentValues;
                         PropertyValues databaseValues = entry.GetDatabaseValues();
                         if (databaseValues == null) throw;
-                        foreach (var property in DbContextProbValues.Properties) {
-                            var dbContextProp = DbContextProbValues[property];
-                            var dbProp = databaseValues[property];
+                        foreach (var property in proposedValues.Properties) {
+                            var proposedValue = proposedValues[property];
+                            var databaseValue = databaseValues[property];
                         }
                         entry.OriginalValues.SetValues(databaseValues);
                     }
@@ -106,12 +106,12 @@ namespace PrinoVex.Web.FileSystem.DataProvider.Reposities
             } catch (DbUpdateConcurrencyException ex) {
                 foreach (EntityEntry entry in ex.Entries) {
                     if ((entry.Entity is FileDetails) || (entry.Entity is FolderDetails)) {
-                        PropertyValues DbContextProbValues = entry.CurrentValues;
+                        PropertyValues proposedValues = entry.CurrentValues;
                         PropertyValues databaseValues = entry.GetDatabaseValues();
                         if (databaseValues == null) throw;
-                        foreach (var property in DbContextProbValues.Properties) {
-                            var dbContextProp = DbContextProbValues[property];
-                            var dbProp = databaseValues[property];
+                        foreach (var property in proposedValues.Properties) {
+                            var proposedValue = proposedValues[property];
+                            var databaseValue = databaseValues[property];
                         }
                         entry.OriginalValues.SetValues(databaseValues);
                     }
@@ -188,7 +188,7 @@ namespace PrinoVex.Web.FileSystem.DataProvider.Reposities
         public T GetByID(long id)
         {
             DbContext con = GetDbContext();
-            return con.Set<T>().Where(T => T.ID == id).FirstOrDefault();
+            return con.Set<T>().Where(entity => entity.ID == id).FirstOrDefault();
         }
 
         /// <summary>
