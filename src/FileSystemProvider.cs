@@ -23,7 +23,7 @@ namespace PrinoVex.Web.FileSystem
 		/// <summary>
 		/// Event Fires when a exception is throw
 		/// </summary>
-		public static event FileSystemProvider.ThrowException ThrowExceptionEvent;
+		public static event ThrowException ThrowExceptionEvent;
 
 		/// <summary>
 		/// Reads a single file from the File System
@@ -136,7 +136,7 @@ namespace PrinoVex.Web.FileSystem
 		{
 			// The iterator reads its extension list and filter XML inside Initialize, so a failure
 			// there propagates to the caller; the Initialize result is ignored.
-			FileSystemProvider.FileIterator fileIterator = new FileSystemProvider.FileIterator();
+			FileIterator fileIterator = new FileIterator();
 			fileIterator.Initialize(ProviderQuery);
 			return fileIterator;
 		}
@@ -350,7 +350,6 @@ namespace PrinoVex.Web.FileSystem
 					this.ExtList.Clear();
 					this.ExtList.Add("*.*");
 				}
-				DirectoryInfo directoryInfo = new DirectoryInfo(this.ExtCsvPath);
 				List<FileSystemItem> fileSystemItems;
 				try
 				{
@@ -628,7 +627,6 @@ namespace PrinoVex.Web.FileSystem
 
 			public override bool Initialize(ProviderQuery ProviderQuery)
 			{
-				new DirectoryInfo(this.ExtCsvPath);
 				// ContentType uses the same '|'-separated "Key=Value" form as Read. A null
 				// ContentType makes the following Where throw.
 				string[] contentParts = ProviderQuery.ContentType?.Split('|');
@@ -709,8 +707,8 @@ namespace PrinoVex.Web.FileSystem
 
 			public FileIterator()
 			{
-				ExtCsvPath = Web.FileSystem.Resource.ResourceFile.ExtCsvPath;
-				FilterXmlPath = Web.FileSystem.Resource.ResourceFile.FilterXmlPath;
+				ExtCsvPath = ResourceFile.ExtCsvPath;
+				FilterXmlPath = ResourceFile.FilterXmlPath;
 			}
 
 			private string ExtCsvPath;

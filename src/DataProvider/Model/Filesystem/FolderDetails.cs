@@ -60,8 +60,8 @@ namespace PrinoVex.Web.FileSystem.DataProvider.Model.Filesystem
     public enum FileStatus
     {
         Pending = MigrationStatus.Pending,
-        Initialized = PrinoVex.Web.FileSystem.DataProvider.Model.MigrationStatus.Initiated,
-        Inprogress = PrinoVex.Web.FileSystem.DataProvider.Model.MigrationStatus.Inprogress,
+        Initialized = MigrationStatus.Initiated,
+        Inprogress = MigrationStatus.Inprogress,
         Completed = 16,
         Failed = 32,
         Aborted = 64
