@@ -38,24 +38,18 @@ namespace PrinoVex.Web.FileSystem
 			int? chunkSize = null;
 			FileStream fileStream = null;
 			bool isAccessible = false;
-			string[] contentParts = ProviderSelect.ContentType?.Split(new char[]
-			{
-				'|'
-			});
+			string[] contentParts = ProviderSelect.ContentType?.Split('|');
 			try
 			{
 				// ContentType is a '|'-separated list of "Key=Value" parts; the path is taken from
 				// the first part containing "Path", cut after the five characters of "Path=". A
 				// null ContentType leaves contentParts null, the Where throws, and the outer catch
 				// raises ThrowExceptionEvent and makes the method return null.
-				path = contentParts.Where((string key) => key.Contains("Path")).Select((string key) => key.Substring("Path=".Length)).FirstOrDefault<string>();
+				path = contentParts.Where(key => key.Contains("Path")).Select(key => key.Substring("Path=".Length)).FirstOrDefault();
 				// A missing ChunkSize part gives FirstOrDefault's 0, so the range test below is
 				// empty and no file data is loaded. A part like "ChunkSize=abc" throws in
 				// Convert.ToInt32 and the method returns null.
-				chunkSize = new int?(contentParts.Where((string key) => key.Contains("ChunkSize")).Select((string key) => Convert.ToInt32(key.Split(new char[]
-				{
-					'='
-				})[1])).FirstOrDefault<int>());
+				chunkSize = contentParts.Where(key => key.Contains("ChunkSize")).Select(key => Convert.ToInt32(key.Split('=')[1])).FirstOrDefault();
 				// On Windows, paths over 248 characters get the "\\?\" prefix so its file APIs
 				// accept long paths; the Contains check stops the prefix from being added twice.
 				if (OperatingSystem.IsWindows() && path.Length> 248 && !path.Contains("\\\\?\\"))
@@ -90,7 +84,7 @@ namespace PrinoVex.Web.FileSystem
 					// 4096, a 4096-byte file is read and a 4097-byte or empty file is not.
 					// Range.Contains walks the sequence, so cost grows with chunkSize, and the
 					// (int) cast wraps sizes past int.MaxValue.
-					if (isAccessible && Enumerable.Contains(Enumerable.Range(1, chunkSize.Value), (int)fileSystemItem.SizeEstimate))
+					if (isAccessible && Enumerable.Range(1, chunkSize.Value).Contains((int)fileSystemItem.SizeEstimate))
 					{
 						int length = Convert.ToInt32(fileSystemItem.SizeEstimate);
 						fileSystemItem.FileData = new byte[length];
@@ -363,14 +357,14 @@ namespace PrinoVex.Web.FileSystem
 						{
 							List<FileInfo> includedFiles = (from fileInfo in new DirectoryInfo(this.FilePath).GetFiles()
 							where this.ExtList.Contains(fileInfo.Extension)
-							select fileInfo).ToList<FileInfo>();
+							select fileInfo).ToList();
 							this.FileList.AddRange(includedFiles);
 						}
 						else
 						{
 							List<FileInfo> excludedFiles = (from fileInfo in new DirectoryInfo(this.FilePath).GetFiles()
 							where !this.ExtList.Contains(fileInfo.Extension)
-							select fileInfo).ToList<FileInfo>();
+							select fileInfo).ToList();
 							this.FileList.AddRange(excludedFiles);
 						}
 					}
@@ -400,7 +394,7 @@ namespace PrinoVex.Web.FileSystem
 								else if (this.str_SizeType == "Greater")
 								{
 									foreach (List<FileInfo> files in (from extension in this.ExtList
-									select new DirectoryInfo(this.FilePath).GetFiles("*" + extension).Where((FileInfo fileInfo) => fileInfo.CreationTime.Date >= this.FromDate.Value.Date && fileInfo.Length >= this.int_SizeFrom && fileInfo.CreationTime.Date <= this.ToDate.Value.Date).ToList<FileInfo>()).ToList<List<FileInfo>>())
+									select new DirectoryInfo(this.FilePath).GetFiles("*" + extension).Where(fileInfo => fileInfo.CreationTime.Date >= this.FromDate.Value.Date && fileInfo.Length >= this.int_SizeFrom && fileInfo.CreationTime.Date <= this.ToDate.Value.Date).ToList()).ToList())
 									{
 										this.FileList.AddRange(files);
 									}
@@ -408,7 +402,7 @@ namespace PrinoVex.Web.FileSystem
 								else
 								{
 									foreach (List<FileInfo> files in (from extension in this.ExtList
-									select new DirectoryInfo(this.FilePath).GetFiles("*" + extension).Where((FileInfo fileInfo) => fileInfo.CreationTime.Date >= this.FromDate.Value.Date && fileInfo.Length <= this.int_SizeFrom && fileInfo.CreationTime.Date <= this.ToDate.Value.Date).ToList<FileInfo>()).ToList<List<FileInfo>>())
+									select new DirectoryInfo(this.FilePath).GetFiles("*" + extension).Where(fileInfo => fileInfo.CreationTime.Date >= this.FromDate.Value.Date && fileInfo.Length <= this.int_SizeFrom && fileInfo.CreationTime.Date <= this.ToDate.Value.Date).ToList()).ToList())
 									{
 										this.FileList.AddRange(files);
 									}
@@ -423,7 +417,7 @@ namespace PrinoVex.Web.FileSystem
 							else
 							{
 								foreach (List<FileInfo> files in (from extension in this.ExtList
-								select new DirectoryInfo(this.FilePath).GetFiles("*" + extension).Where((FileInfo fileInfo) => fileInfo.Length >= this.int_SizeFrom && fileInfo.Length <= this.int_SizeTo && fileInfo.CreationTime.Date >= this.FromDate.Value.Date && fileInfo.CreationTime.Date <= this.ToDate.Value.Date).ToList<FileInfo>()).ToList<List<FileInfo>>())
+								select new DirectoryInfo(this.FilePath).GetFiles("*" + extension).Where(fileInfo => fileInfo.Length >= this.int_SizeFrom && fileInfo.Length <= this.int_SizeTo && fileInfo.CreationTime.Date >= this.FromDate.Value.Date && fileInfo.CreationTime.Date <= this.ToDate.Value.Date).ToList()).ToList())
 								{
 									this.FileList.AddRange(files);
 								}
@@ -449,7 +443,7 @@ namespace PrinoVex.Web.FileSystem
 							else if (this.str_SizeType == "Greater")
 							{
 								foreach (List<FileInfo> files in (from extension in this.ExtList
-								select new DirectoryInfo(this.FilePath).GetFiles("*" + extension).Where((FileInfo fileInfo) => fileInfo.LastWriteTime.Date >= this.FromDate.Value.Date && fileInfo.Length >= this.int_SizeFrom && fileInfo.LastWriteTime.Date <= this.ToDate.Value.Date).ToList<FileInfo>()).ToList<List<FileInfo>>())
+								select new DirectoryInfo(this.FilePath).GetFiles("*" + extension).Where(fileInfo => fileInfo.LastWriteTime.Date >= this.FromDate.Value.Date && fileInfo.Length >= this.int_SizeFrom && fileInfo.LastWriteTime.Date <= this.ToDate.Value.Date).ToList()).ToList())
 								{
 									this.FileList.AddRange(files);
 								}
@@ -457,7 +451,7 @@ namespace PrinoVex.Web.FileSystem
 							else
 							{
 								foreach (List<FileInfo> files in (from extension in this.ExtList
-								select new DirectoryInfo(this.FilePath).GetFiles("*" + extension).Where((FileInfo fileInfo) => fileInfo.LastWriteTime.Date >= this.FromDate.Value.Date && fileInfo.Length <= this.int_SizeFrom && fileInfo.LastWriteTime.Date <= this.ToDate.Value.Date).ToList<FileInfo>()).ToList<List<FileInfo>>())
+								select new DirectoryInfo(this.FilePath).GetFiles("*" + extension).Where(fileInfo => fileInfo.LastWriteTime.Date >= this.FromDate.Value.Date && fileInfo.Length <= this.int_SizeFrom && fileInfo.LastWriteTime.Date <= this.ToDate.Value.Date).ToList()).ToList())
 								{
 									this.FileList.AddRange(files);
 								}
@@ -472,7 +466,7 @@ namespace PrinoVex.Web.FileSystem
 						else
 						{
 							foreach (List<FileInfo> files in (from extension in this.ExtList
-							select new DirectoryInfo(this.FilePath).GetFiles("*" + extension).Where((FileInfo fileInfo) => fileInfo.LastWriteTime.Date >= this.FromDate.Value.Date && fileInfo.LastWriteTime.Date <= this.ToDate.Value.Date && fileInfo.Length >= this.int_SizeFrom && fileInfo.Length <= this.int_SizeTo).ToList<FileInfo>()).ToList<List<FileInfo>>())
+							select new DirectoryInfo(this.FilePath).GetFiles("*" + extension).Where(fileInfo => fileInfo.LastWriteTime.Date >= this.FromDate.Value.Date && fileInfo.LastWriteTime.Date <= this.ToDate.Value.Date && fileInfo.Length >= this.int_SizeFrom && fileInfo.Length <= this.int_SizeTo).ToList()).ToList())
 							{
 								this.FileList.AddRange(files);
 							}
@@ -493,7 +487,7 @@ namespace PrinoVex.Web.FileSystem
 							else
 							{
 								foreach (List<FileInfo> files in (from extension in this.ExtList
-								select new DirectoryInfo(this.FilePath).GetFiles("*" + extension).Where((FileInfo fileInfo) => fileInfo.CreationTime.Date >= this.FromDate.Value.Date && fileInfo.CreationTime.Date <= this.ToDate.Value.Date).ToList<FileInfo>()).ToList<List<FileInfo>>())
+								select new DirectoryInfo(this.FilePath).GetFiles("*" + extension).Where(fileInfo => fileInfo.CreationTime.Date >= this.FromDate.Value.Date && fileInfo.CreationTime.Date <= this.ToDate.Value.Date).ToList()).ToList())
 								{
 									this.FileList.AddRange(files);
 								}
@@ -508,7 +502,7 @@ namespace PrinoVex.Web.FileSystem
 						else
 						{
 							foreach (List<FileInfo> files in (from extension in this.ExtList
-							select new DirectoryInfo(this.FilePath).GetFiles("*" + extension).Where((FileInfo fileInfo) => fileInfo.LastWriteTime.Date >= this.FromDate.Value.Date && fileInfo.LastWriteTime.Date <= this.ToDate.Value.Date).ToList<FileInfo>()).ToList<List<FileInfo>>())
+							select new DirectoryInfo(this.FilePath).GetFiles("*" + extension).Where(fileInfo => fileInfo.LastWriteTime.Date >= this.FromDate.Value.Date && fileInfo.LastWriteTime.Date <= this.ToDate.Value.Date).ToList()).ToList())
 							{
 								this.FileList.AddRange(files);
 							}
@@ -536,7 +530,7 @@ namespace PrinoVex.Web.FileSystem
 							else if (this.str_SizeType == "Greater")
 							{
 								foreach (List<FileInfo> files in (from extension in this.ExtList
-								select new DirectoryInfo(this.FilePath).GetFiles("*" + extension).Where((FileInfo fileInfo) => fileInfo.Length >= this.int_SizeFrom).ToList<FileInfo>()).ToList<List<FileInfo>>())
+								select new DirectoryInfo(this.FilePath).GetFiles("*" + extension).Where(fileInfo => fileInfo.Length >= this.int_SizeFrom).ToList()).ToList())
 								{
 									this.FileList.AddRange(files);
 								}
@@ -544,7 +538,7 @@ namespace PrinoVex.Web.FileSystem
 							else
 							{
 								foreach (List<FileInfo> files in (from extension in this.ExtList
-								select new DirectoryInfo(this.FilePath).GetFiles("*" + extension).Where((FileInfo fileInfo) => fileInfo.Length <= this.int_SizeFrom).ToList<FileInfo>()).ToList<List<FileInfo>>())
+								select new DirectoryInfo(this.FilePath).GetFiles("*" + extension).Where(fileInfo => fileInfo.Length <= this.int_SizeFrom).ToList()).ToList())
 								{
 									this.FileList.AddRange(files);
 								}
@@ -559,7 +553,7 @@ namespace PrinoVex.Web.FileSystem
 						else
 						{
 							foreach (List<FileInfo> files in (from extension in this.ExtList
-							select new DirectoryInfo(this.FilePath).GetFiles("*" + extension).Where((FileInfo fileInfo) => fileInfo.Length >= this.int_SizeFrom && fileInfo.Length <= this.int_SizeTo).ToList<FileInfo>()).ToList<List<FileInfo>>())
+							select new DirectoryInfo(this.FilePath).GetFiles("*" + extension).Where(fileInfo => fileInfo.Length >= this.int_SizeFrom && fileInfo.Length <= this.int_SizeTo).ToList()).ToList())
 							{
 								this.FileList.AddRange(files);
 							}
@@ -630,12 +624,12 @@ namespace PrinoVex.Web.FileSystem
 				// ContentType uses the same '|'-separated "Key=Value" form as Read. A null
 				// ContentType makes the following Where throw.
 				string[] contentParts = ProviderQuery.ContentType?.Split('|');
-				this.FilePath = contentParts.Where(key => key.Contains("Path")).Select((string key) => key.Substring("Path=".Length)).FirstOrDefault<string>();
-				this.ChunkSize = contentParts.Where(key => key.Contains("ChunkSize")).Select((string key) => Convert.ToInt32(key.Split('=')[1])).FirstOrDefault<int>();
+				this.FilePath = contentParts.Where(key => key.Contains("Path")).Select(key => key.Substring("Path=".Length)).FirstOrDefault();
+				this.ChunkSize = contentParts.Where(key => key.Contains("ChunkSize")).Select(key => Convert.ToInt32(key.Split('=')[1])).FirstOrDefault();
 				this.FileList = new List<FileInfo>();
 				// The extension file holds one extension per line, compared to FileInfo.Extension
 				// with its leading dot, for example ".txt".
-				this.ExtList = File.ReadAllLines(this.ExtCsvPath).ToList<string>();
+				this.ExtList = File.ReadAllLines(this.ExtCsvPath).ToList();
 				this.FilterXml = new XmlDocument();
 				// Setting XmlResolver to null stops the filter document from loading external
 				// entities or DTDs.
@@ -663,10 +657,10 @@ namespace PrinoVex.Web.FileSystem
 				this.bl_IsDateInclude = Convert.ToBoolean(this.xmlNode.Attributes["Include"].Value);
 				// The literal "null" means no bound: the earliest date for From, the current time
 				// for To.
-				this.FromDate = new DateTime?(this.xmlNode.Attributes["From"].Value != "null" ? Convert.ToDateTime(this.xmlNode.Attributes["From"].Value) : DateTime.MinValue);
+				this.FromDate = this.xmlNode.Attributes["From"].Value != "null" ? Convert.ToDateTime(this.xmlNode.Attributes["From"].Value) : DateTime.MinValue;
 				// ToDate is moved to the last tick of its day, so a To of 2020-01-05 still
 				// includes files stamped late on the 5th.
-				this.ToDate = new DateTime?(this.xmlNode.Attributes["To"].Value != "null" ? Convert.ToDateTime(this.xmlNode.Attributes["To"].Value).AddDays(1.0).AddTicks(-1L) : DateTime.Now);
+				this.ToDate = this.xmlNode.Attributes["To"].Value != "null" ? Convert.ToDateTime(this.xmlNode.Attributes["To"].Value).AddDays(1).AddTicks(-1) : DateTime.Now;
 				this.str_DateType = this.xmlNode.Attributes["Type"].Value;
 				return !string.IsNullOrEmpty(this.FilePath);
 			}
