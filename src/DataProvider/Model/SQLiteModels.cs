@@ -2,6 +2,7 @@ using System;
 using System.Runtime.CompilerServices;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Storage;
 using PrinoVex.Web.FileSystem.DataProvider.Model;
 using PrinoVex.Web.FileSystem.DataProvider.Model.Filesystem;
 
@@ -69,7 +70,7 @@ namespace PrinoVex.Web.FileSystem.DataProvider.Model.Filesystem
                     DataBaseFileName = DataProviderHelper.GetDatabasePath(Domain, UserEmail);
                     // Creates the schema only when the file does not exist yet; an existing file
                     // is opened as it is and its schema is not changed.
-                    if (!(Database.GetService<Microsoft.EntityFrameworkCore.Storage.IDatabaseCreator>() as Microsoft.EntityFrameworkCore.Storage.RelationalDatabaseCreator).Exists())
+                    if (!(Database.GetService<IDatabaseCreator>() as RelationalDatabaseCreator).Exists())
                         Database.EnsureCreated();
                 }
                 catch (Exception)
