@@ -65,16 +65,11 @@ namespace PrinoVex.Web.FileSystem.DataProvider.Model.Filesystem
         {
             lock (DatabaseLock)
             {
-                try
-                {
-                    DataBaseFileName = DataProviderHelper.GetDatabasePath(Domain, UserEmail);
-                    // Creates the schema only when the file does not exist yet; an existing file
-                    // is opened as it is and its schema is not changed.
-                    if (!(Database.GetService<IDatabaseCreator>() as RelationalDatabaseCreator).Exists())
-                        Database.EnsureCreated();
-                }
-                catch (Exception)
-                { throw; }
+                DataBaseFileName = DataProviderHelper.GetDatabasePath(Domain, UserEmail);
+                // Creates the schema only when the file does not exist yet; an existing file
+                // is opened as it is and its schema is not changed.
+                if (!(Database.GetService<IDatabaseCreator>() as RelationalDatabaseCreator).Exists())
+                    Database.EnsureCreated();
             }
         }
 
