@@ -97,7 +97,7 @@ namespace PrinoVex.Web.FileSystem
 					}
 					// Only the long-path prefix "\\?\" is taken off, so a UNC path like
 					// \\server\share keeps its leading slashes.
-					fileSystemItem.Path = fileInfo.FullName.StartsWith("\\\\?\\") ? fileInfo.FullName.Substring(4) : fileInfo.FullName;
+					fileSystemItem.Path = fileInfo.FullName.StartsWith("\\\\?\\") ? fileInfo.FullName.Substring("\\\\?\\".Length) : fileInfo.FullName;
 				}
 				catch (Exception ex)
 				{
